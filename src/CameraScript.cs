@@ -1,0 +1,31 @@
+using UnityEngine;
+
+/// <summary>
+/// Follows the player on X and Z while keeping the camera's own height.
+/// </summary>
+public class CameraScript : MonoBehaviour
+{
+    public GameObject PlayerObject;
+
+    public float FollowSpeed;
+
+    public float Zoffset;
+    
+    public float Xoffset;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // FollowSpeed is the interpolation fraction per frame, so 1 snaps at once and 0 never
+        // moves.
+        transform.position = 
+            Vector3.Slerp(transform.position, 
+                new Vector3(PlayerObject.transform.position.x + Xoffset,transform.position.y, PlayerObject.transform.position.z + Zoffset),
+                FollowSpeed);
+    }
+}
