@@ -46,9 +46,9 @@ public struct Vector3
 
 public struct Quaternion
 {
-    public float x, y, z, w;
+    internal float x, y, z, w;
 
-    public Quaternion(float x, float y, float z, float w)
+    internal Quaternion(float x, float y, float z, float w)
     {
         this.x = x;
         this.y = y;
