@@ -153,12 +153,14 @@ public static class Engine
         touching = overlapping;
     }
 
+    // Every behaviour on each of the two objects gets the message with the other collider.
     static void Touch(Collider a, Collider b, string message)
     {
-        foreach (var behaviour in a.gameObject.components.FindAll(component => component is MonoBehaviour))
-            Send((MonoBehaviour)behaviour, message, b);
-        foreach (var behaviour in b.gameObject.components.FindAll(component => component is MonoBehaviour))
-            Send((MonoBehaviour)behaviour, message, a);
+        foreach (var (self, other) in new[] { (a, b), (b, a) })
+        {
+            foreach (var behaviour in self.gameObject.components.FindAll(component => component is MonoBehaviour))
+                Send((MonoBehaviour)behaviour, message, other);
+        }
     }
 
     // Calls the message by name, public or private, on a behaviour of an active object; the
