@@ -40,7 +40,7 @@ public static class Scenes
 
         var camera = Make("Camera", null, 0, 15, -10).AddComponent<CameraScript>();
         camera.PlayerObject = player.gameObject;
-        camera.FollowSpeed = 1;
+        camera.FollowSpeed = 5;
         camera.Zoffset = -10;
 
         var crate = Make("Crate", prefabs, 0, 0, 0);

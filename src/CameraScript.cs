@@ -21,11 +21,11 @@ public class CameraScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // FollowSpeed is the interpolation fraction per frame, so 1 snaps at once and 0 never
+        // FollowSpeed is the fraction of the way closed per second of frame time, so 0 never
         // moves.
         transform.position = 
-            Vector3.Slerp(transform.position, 
+            Vector3.Lerp(transform.position, 
                 new Vector3(PlayerObject.transform.position.x + Xoffset,transform.position.y, PlayerObject.transform.position.z + Zoffset),
-                FollowSpeed);
+                FollowSpeed * Time.deltaTime);
     }
 }

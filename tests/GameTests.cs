@@ -136,12 +136,15 @@ public class GameTests
         Assert.Equal(2f, player.position.x, 4);
         Assert.Equal(1f, player.position.z, 4);
         Assert.True(animator.GetBool("IsWalking"));
-        var camera = Root("Camera").transform.position;
-        Assert.Equal(2f, camera.x, 4);
-        Assert.Equal(15f, camera.y, 4);
-        Assert.Equal(-9f, camera.z, 4);
+        var camera = Root("Camera").transform;
+        Assert.Equal(1.25f, camera.position.x, 4);
+        Assert.Equal(15f, camera.position.y, 4);
         Play(1);
         Assert.False(animator.GetBool("IsWalking"));
+        Play(30);
+        Assert.Equal(2f, camera.position.x, 4);
+        Assert.Equal(15f, camera.position.y, 4);
+        Assert.Equal(-9f, camera.position.z, 4);
     }
 
     [Fact]

@@ -28,19 +28,10 @@ public struct Vector3
 
     public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 
-    // Direction and length interpolated, t clamped to 0..1.
-    public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
+    // Straight-line interpolation, t clamped to 0..1.
+    public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
     {
-        t = Math.Clamp(t, 0f, 1f);
-        float lengthA = a.magnitude, lengthB = b.magnitude;
-        if (lengthA < 1e-6f || lengthB < 1e-6f)
-            return a + (b - a) * t;
-        Vector3 from = a * (1 / lengthA), to = b * (1 / lengthB);
-        var angle = MathF.Acos(Math.Clamp(from.x * to.x + from.y * to.y + from.z * to.z, -1f, 1f));
-        if (angle < 1e-3f || angle > MathF.PI - 1e-3f)
-            return a + (b - a) * t;
-        var direction = from * (MathF.Sin((1 - t) * angle) / MathF.Sin(angle)) + to * (MathF.Sin(t * angle) / MathF.Sin(angle));
-        return direction * (lengthA + (lengthB - lengthA) * t);
+        return a + (b - a) * Math.Clamp(t, 0f, 1f);
     }
 }
 
